@@ -150,9 +150,13 @@ namespace RenbeVia.XULCompiler.CompilerClass {
 				XNodeParser						xp	= new XNodeParser(nl);
 				string							s	= xp.Generate(contreeMethod, codeclass);
 
-				// Nodes with children get their own build method named after the parser result,
-				// which must be the variable name of the created control.
-				if (nl.ChildNodes.Count != 0) {
+				// An element that is not a known widget is written out as a literal.
+				if (s == null && nl.NodeType == XmlNodeType.Element)
+					xp.CreateLiteral(contreeMethod);
+
+				// Widgets with children get their own build method named after the parser result,
+				// which is the variable name of the created control.
+				if (s != null && nl.ChildNodes.Count != 0) {
 
 					contreeMethod.Statements.Add(new CodeMethodInvokeExpression(
 						new CodeThisReferenceExpression(), "____XulBuildControlTree" + s,

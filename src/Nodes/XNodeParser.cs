@@ -363,16 +363,12 @@ namespace RenbeVia.XULCompiler.CompilerClass.Nodes
 					switch (orientation){
 							case "top":
 								{
-									// These enum names lack the "RenbeVia." prefix that every
-									// other enum here carries, so the generated reference resolves
-									// only if a namespace or using in the generated code makes
-									// "UI.Widgets" reachable.
-									_ctrl.Properties.AddEnum("Orientation","UI.Widgets.TabBox.OrientationEnum.Top");
+									_ctrl.Properties.AddEnum("Orientation","RenbeVia.UI.Widgets.TabBox.OrientationEnum.Top");
 								}
 								break;
 							case "bottom":
 								{
-									_ctrl.Properties.AddEnum("Orientation","UI.Widgets.TabBox.OrientationEnum.Bottom");
+									_ctrl.Properties.AddEnum("Orientation","RenbeVia.UI.Widgets.TabBox.OrientationEnum.Bottom");
 								}
 								break;
 					}
@@ -499,7 +495,7 @@ namespace RenbeVia.XULCompiler.CompilerClass.Nodes
 			return _ctrl.ObjectName;
                 }
             }
-            // Null means the element is not a known widget; the caller can then write it out as a
+            // Null means the element is not a known widget; the caller then writes it out as a
             // literal through CreateLiteral.
             return null;
         }

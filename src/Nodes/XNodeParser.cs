@@ -485,9 +485,8 @@ namespace RenbeVia.XULCompiler.CompilerClass.Nodes
                     XulCodeDomObject _ctrl = new XulCodeDomObject(Common.Parser.GetCheckBoxControl());
                     if(xmlnode.Attributes["flex"]!=null)_ctrl.Properties.Add("Flex",xmlnode.Attributes["flex"].Value);
 			if(xmlnode.Attributes["visible"]!=null)_ctrl.Properties.Add("Visible",bool.Parse(xmlnode.Attributes["visible"].Value));
-			// The checked state is read from an attribute named "checkbox", not "checked", and it
-			// becomes the Value property.
-			if(xmlnode.Attributes["checkbox"]!=null)_ctrl.Properties.Add("Value",bool.Parse(xmlnode.Attributes["checkbox"].Value));
+			// The checked state becomes the Value property.
+			if(xmlnode.Attributes["checked"]!=null)_ctrl.Properties.Add("Value",bool.Parse(xmlnode.Attributes["checked"].Value));
 			if(xmlnode.Attributes["label"]!=null)_ctrl.Properties.Add("Label",xmlnode.Attributes["label"].Value);
 
 			if(IsServerObject)_ctrl.AssingServerObject(xmlnode.Attributes["id"],codeclass);
@@ -503,14 +502,13 @@ namespace RenbeVia.XULCompiler.CompilerClass.Nodes
         public void CreateLiteral(CodeMemberMethod ctd)
         {
             // Writes the element as a self-closing tag, so any child nodes and text of the element
-            // are not carried into the literal. Attribute values go in as they are, so a value
-            // holding a double quote or an angle bracket ends up unescaped in the output.
+            // are not carried into the literal. Attribute values are escaped as XML.
             string output="<" + Name;
             foreach (XmlAttribute attr in xmlnode.Attributes)
             {
-                // Attribute names are lower-cased but values are kept as written; for example, an
+                // Attribute names are lower-cased but values keep their case; for example, an
                 // attribute written as Width="100" becomes width="100" in the literal.
-                output+=" " + attr.Name.ToLower() + "=\"" + attr.Value + "\"";
+                output+=" " + attr.Name.ToLower() + "=\"" + System.Security.SecurityElement.Escape(attr.Value) + "\"";
             }
             output+="/>";
             AddInParsedSubObject(ctd,Common.Parser.GetLiteralControl(output));

@@ -97,7 +97,7 @@ namespace RenbeVia.XULCompiler.CompilerClass.Nodes
 				if (cpre == null)
 					ctd.Statements.Add(new System.CodeDom.CodeAssignStatement(
 						new CodePropertyReferenceExpression(new CodeThisReferenceExpression(), objectname),
-						new System.CodeDom.CodeObjectCreateExpression(objecttype))
+						this.cocc)
 						);
 				else
 					ctd.Statements.Add(new System.CodeDom.CodeAssignStatement(

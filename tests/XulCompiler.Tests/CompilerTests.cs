@@ -1,7 +1,10 @@
 using System;
+using System.CodeDom;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using RenbeVia.XULCompiler.CompilerClass;
+using RenbeVia.XULCompiler.CompilerClass.Nodes;
 using Xunit;
 
 namespace XulCompiler.Tests {
@@ -61,13 +64,14 @@ namespace XulCompiler.Tests {
 				"<xul:label value=\"Hi\" valign=\"center\"/>" +
 				"<xul:textbox type=\"password\" maxlength=\"10\" readonly=\"true\"/>" +
 				"<xul:hbox/><xul:vbox/>" +
-				"<xul:tabbox orientation=\"bottom\"/>"));
+				"<xul:tabbox orientation=\"bottom\"/><xul:checkbox checked=\"true\"/>"));
 			Assert.Matches("RenbeVia.UI.Widgets.Label (xo\\d+) = new RenbeVia.UI.Widgets.Label\\(\\);\\s*_ctrl.AddParsedSubObject\\(\\1\\);\\s*\\1.ID = \"\\1\";\\s*"
 				+ "\\1.Text = \"Hi\";\\s*\\1.VerticalAlign = RenbeVia.UI.Widgets.Label.VerticalAlignType.Center;", cs);
 			Assert.Matches("xo\\d+.Type = RenbeVia.UI.Widgets.TextBox.ControlType.Password;\\s*xo\\d+.Maxlength = 10;\\s*xo\\d+.Readonly = true;", cs);
 			Assert.Contains(".Orient = RenbeVia.UI.Widgets.Box.Orientation.Horizontal;", cs);
 			Assert.Contains(".Orient = RenbeVia.UI.Widgets.Box.Orientation.Vertical;", cs);
 			Assert.Matches("xo\\d+.Orientation = RenbeVia.UI.Widgets.TabBox.OrientationEnum.Bottom;", cs);
+			Assert.Matches("xo\\d+.Value = true;", cs);
 		}
 
 		[Fact]
@@ -77,6 +81,14 @@ namespace XulCompiler.Tests {
 			Assert.Contains("this.panel = new RenbeVia.UI.Widgets.Box();", cs);
 			Assert.Contains("this.____XulBuildControlTreepanel(((RenbeVia.UI.IParserAccessor)(panel)));", cs);
 			Assert.Matches("private void ____XulBuildControlTreepanel\\(RenbeVia.UI.IParserAccessor _ctrl\\) \\{\\s*// xo\\d+\\s*RenbeVia.UI.Widgets.Label", cs);
+
+			// A field keeps the creation expression it was given, arguments included.
+			CodeObjectCreateExpression create = new CodeObjectCreateExpression("Demo.Widget", new CodePrimitiveExpression(5));
+			XulCodeDomObject o = new XulCodeDomObject(create);
+			CodeMemberMethod method = new CodeMemberMethod();
+			o.AssingServerObject("w", new CodeTypeDeclaration());
+			o.AddInParsedSubObject(method, new CodeTypeDeclaration());
+			Assert.Contains(method.Statements.OfType<CodeAssignStatement>(), a => a.Right == create);
 		}
 
 		[Fact]

@@ -18,8 +18,7 @@ namespace RenbeVia.XULCompiler.CompilerClass {
 				// Output is written beside the input as input name plus ".xul.cs"; an empty result
 				// from GenerateCode still creates an empty file.
 				StreamWriter sw = File.CreateText(args[0] + ".xul.cs");
-				string s = this.GenerateCode(args[0]);
-				sw.Write(s);
+				sw.Write(this.GenerateCode(args[0]));
 				sw.Close();
 			}
 		}

@@ -155,7 +155,7 @@ namespace RenbeVia.XULCompiler.CompilerClass.Nodes
 			if(xmlnode.Attributes["readonly"]!=null)_ctrl.Properties.Add("Readonly",bool.Parse(xmlnode.Attributes["readonly"].Value));
 			// Value is a string here, while Checkbox's Value is a bool; the two widgets receive
 			// different value types under the same property name.
-			if(xmlnode.Attributes["value"]!=null)_ctrl.Properties.Add("Value",xmlnode.Attributes["value"].Value.ToString());
+			if(xmlnode.Attributes["value"]!=null)_ctrl.Properties.Add("Value",xmlnode.Attributes["value"].Value);
 			if(xmlnode.Attributes["flex"]!=null)_ctrl.Properties.Add("Flex",xmlnode.Attributes["flex"].Value);
 			if(xmlnode.Attributes["visible"]!=null)_ctrl.Properties.Add("Visible",bool.Parse(xmlnode.Attributes["visible"].Value));
 
@@ -520,11 +520,10 @@ namespace RenbeVia.XULCompiler.CompilerClass.Nodes
         /// </summary>
         protected void AddInParsedSubObject(CodeMemberMethod ctd,CodeExpression ce)
         {
-            CodeStatementCollection codeMainStack=ctd.Statements;
             // The generated call is made on a variable named "_ctrl" in the method being built, so
             // that method must already declare a variable with exactly that name, or the produced
             // code will not compile.
-            codeMainStack.Add(new CodeMethodInvokeExpression(new CodeVariableReferenceExpression("_ctrl"),"AddParsedSubObject",new CodeExpression[]{ce}));
+            ctd.Statements.Add(new CodeMethodInvokeExpression(new CodeVariableReferenceExpression("_ctrl"),"AddParsedSubObject",new CodeExpression[]{ce}));
         }
     }
 }
